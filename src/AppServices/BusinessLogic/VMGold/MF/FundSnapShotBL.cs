@@ -134,8 +134,7 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
 
 
                     // When fund performance is requested, the dividend history and holdings steps
-                    // are skipped. No DataMember is added in that case, so the method returns an
-                    // empty DataMembers.
+                    // are skipped, and the DataMembers carry the static sections alone.
                     if (parameters.Item("IsFundPerformance") != null && Convert.ToBoolean(parameters.Item("IsFundPerformance").Value))
                         bStaticData = true;
 
@@ -250,7 +249,7 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
 
                         // These names are the ones the report binds to. They are set after the
                         // loop, on the copies kept from the first fund.
-                        dtAllSect_NO_dt.TableName = "REFundCompanyWiseTable";
+                        dtAllSect_NO_dt.TableName = "REFundSnapCompWiseTable";
                         dtAllComp_NO_dt.TableName = "AllCompWiseTable";
 
                         dtAllComp.TableName = "REFundSnapSectorTable";
@@ -261,47 +260,47 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
 
                         dsFundSnapshotData.Tables.Add(dtAllComp);
                         dsFundSnapshotData.Tables.Add(dtAllInduSect);
+                    }
 
-                        // Every DataMember shares the same DataSet. Each report or chart picks its
-                        // own tables from it by table name.
-                        if (dsFundSnapshotData.Tables.Count != 0)
-                        {
-                            dataMember.DataSource = dsFundSnapshotData;
-                            dataMember.ReportName = "MainReport";
-                            dataMember.ReportObjectType = ReportObjectType.Table;
-                            dataMembers.Add(dataMember);
+                    // Every DataMember shares the same DataSet. Each report or chart picks its
+                    // own tables from it by table name.
+                    if (dsFundSnapshotData.Tables.Count != 0)
+                    {
+                        dataMember.DataSource = dsFundSnapshotData;
+                        dataMember.ReportName = "MainReport";
+                        dataMember.ReportObjectType = ReportObjectType.Table;
+                        dataMembers.Add(dataMember);
 
-                            dataMember = new DataMember();
-                            dataMember.DataSource = dsFundSnapshotData;
-                            dataMember.ReportName = "SnapshotNavChart";
-                            dataMember.ReportObjectType = ReportObjectType.Chart;
-                            dataMembers.Add(dataMember);
+                        dataMember = new DataMember();
+                        dataMember.DataSource = dsFundSnapshotData;
+                        dataMember.ReportName = "SnapshotNavChart";
+                        dataMember.ReportObjectType = ReportObjectType.Chart;
+                        dataMembers.Add(dataMember);
 
-                            dataMember = new DataMember();
-                            dataMember.DataSource = dsFundSnapshotData;
-                            dataMember.ReportName = "SnapShotCompWise_050407";
-                            dataMember.ReportObjectType = ReportObjectType.Chart;
-                            dataMembers.Add(dataMember);
+                        dataMember = new DataMember();
+                        dataMember.DataSource = dsFundSnapshotData;
+                        dataMember.ReportName = "SnapShotCompWise_050407";
+                        dataMember.ReportObjectType = ReportObjectType.Chart;
+                        dataMembers.Add(dataMember);
 
-                            dataMember = new DataMember();
-                            dataMember.DataSource = dsFundSnapshotData;
-                            dataMember.ReportName = "SnapShotCompwiseChart_050407";
-                            dataMember.ReportObjectType = ReportObjectType.Chart;
-                            dataMembers.Add(dataMember);
+                        dataMember = new DataMember();
+                        dataMember.DataSource = dsFundSnapshotData;
+                        dataMember.ReportName = "SnapShotCompwiseChart_050407";
+                        dataMember.ReportObjectType = ReportObjectType.Chart;
+                        dataMembers.Add(dataMember);
 
-                            dataMember = new DataMember();
-                            dataMember.DataSource = dsFundSnapshotData;
-                            dataMember.ReportName = "SnapShotSectwise_050407";
-                            dataMember.ReportObjectType = ReportObjectType.Chart;
-                            dataMembers.Add(dataMember);
+                        dataMember = new DataMember();
+                        dataMember.DataSource = dsFundSnapshotData;
+                        dataMember.ReportName = "SnapShotSectwise_050407";
+                        dataMember.ReportObjectType = ReportObjectType.Chart;
+                        dataMembers.Add(dataMember);
 
-                            dataMember = new DataMember();
-                            dataMember.DataSource = dsFundSnapshotData;
-                            dataMember.ReportName = "snapShotSectwiseChart_050407";
-                            dataMember.ReportObjectType = ReportObjectType.Chart;
-                            dataMembers.Add(dataMember);
+                        dataMember = new DataMember();
+                        dataMember.DataSource = dsFundSnapshotData;
+                        dataMember.ReportName = "snapShotSectwiseChart_050407";
+                        dataMember.ReportObjectType = ReportObjectType.Chart;
+                        dataMembers.Add(dataMember);
 
-                        }
                     }
                 }
             }
@@ -430,7 +429,7 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                 }
             }
             /// <summary>
-            /// Turns tables 0 (fund sector) and 1 (all sector) into REFundSnapSectorTable and
+            /// Turns tables 2 (fund sector) and 3 (all sector) into REFundSnapSectorTable and
             /// AllSectWiseTable, decoding InduSect when decoding is enabled. Both input tables must
             /// have at least six columns.
             /// </summary>
@@ -451,15 +450,15 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                     // Clone copies only the schema. Rows are then copied by position, and only the
                     // first six values are passed, so any further columns are left at their
                     // default values.
-                    dtFundSectWise = fundSnapShot.Tables[0].Clone();
-                    dtAllSectWise = fundSnapShot.Tables[1].Clone();
+                    dtFundSectWise = fundSnapShot.Tables[2].Clone();
+                    dtAllSectWise = fundSnapShot.Tables[3].Clone();
 
-                    foreach (DataRow drow in fundSnapShot.Tables[0].Rows)
+                    foreach (DataRow drow in fundSnapShot.Tables[2].Rows)
                     {
                         dtFundSectWise.Rows.Add(drow[0], drow[1], drow[2], drow[3], drow[4], drow[5]);
                     }
 
-                    foreach (DataRow drow in fundSnapShot.Tables[1].Rows)
+                    foreach (DataRow drow in fundSnapShot.Tables[3].Rows)
                     {
                         dtAllSectWise.Rows.Add(drow[0], drow[1], drow[2], drow[3], drow[4], drow[5]);
                     }
@@ -508,9 +507,8 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                         {
                             drAllSectWise = dtDecAllSectWise.NewRow();
                             drAllSectWise["FundID"] = drow["FundID"];
-                            // The all-sector output carries no MarkValu, unlike the fund-sector
-                            // output.
                             drAllSectWise["PercHold"] = drow["PercHold"];
+                            drAllSectWise["MarkValu"] = drow["MarkValu"];
                             drAllSectWise["AsOnDate"] = drow["AsOnDate"];
 
                             // The all-sector table also has an "Unspecified" entry, which is

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using Bralerio.AppServices.BusinessLogic.VMGold.MF;
 using Bralerio.AppServices.DataAccess.VMGold.MF;
+using Bralerio.Example;
 using Bralerio.Shared.DataAccess;
 using Bralerio.Shared.Report;
 using Xunit;
@@ -57,6 +58,15 @@ namespace Bralerio.Tests
 
 			Assert.Equal("2", TestDatabase.Column(dataMembers[0].DataSource.Tables[0], "FundID"));
 			Assert.ThrowsAny<Exception>(delegate { new DividendHistoryBL(noDatabase).ProcessData(TestDatabase.Parameters("2")); });
+		}
+
+		[Fact]
+		public void GetDataviewDataReadsTheViewItIsGiven()
+		{
+			ProcessParameters parameters = TestDatabase.Parameters("1", "dvFunds", Program.MakeLookupView("1,2"));
+
+			new AMCSnapShotBL(TestDatabase.DataLib()).GetDataviewData(parameters);
+			new FundSnapShotBL(TestDatabase.DataLib()).GetDataviewData(parameters);
 		}
 	}
 }

@@ -38,6 +38,7 @@ namespace Bralerio.Shared
 				strKey += SEED_KEY_BASE;
 				strKey = strKey.Substring(0,24);
 				byteKeyT = encoding.GetBytes(strKey);
+				Array.Resize(ref byteKeyT, 24);
 				return byteKeyT;
 			}
 			catch
@@ -60,6 +61,7 @@ namespace Bralerio.Shared
 				strKey = strKey.PadRight(8, ' ');
 				strKey = strKey.Substring(0,8);
 				byteKeyT = encoding.GetBytes(strKey);
+				Array.Resize(ref byteKeyT, 8);
 				return byteKeyT;
 			}
 			catch
@@ -394,7 +396,7 @@ namespace Bralerio.Shared
 			try
 			{
 				inputFile = OpenFile(fileNameInput,FileMode.Open,FileAccess.Read);
-				outputFile = OpenFile(fileNameOutput,FileMode.OpenOrCreate,FileAccess.Write);
+				outputFile = OpenFile(fileNameOutput,FileMode.Create,FileAccess.Write);
 				returnStream = EncryptStream256(strKey,inputFile);
 				returnStream.WriteTo(outputFile);
 			}
@@ -419,7 +421,7 @@ namespace Bralerio.Shared
 			try
 			{
 				inputFile = OpenFile(fileNameInput,FileMode.Open,FileAccess.Read);
-				outputFile = OpenFile(fileNameOutput,FileMode.OpenOrCreate,FileAccess.Write);
+				outputFile = OpenFile(fileNameOutput,FileMode.Create,FileAccess.Write);
 				returnStream = DecryptStream256(strKey,inputFile);
 				returnStream.WriteTo(outputFile);
 			}

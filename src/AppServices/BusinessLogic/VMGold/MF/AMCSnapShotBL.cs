@@ -35,10 +35,8 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
 		#endregion
 
    
-		public void GetDataviewData()
+		public void GetDataviewData(Bralerio.Shared.Report.ProcessParameters dbParameters)
 		{
-			Bralerio.Shared.Report.ProcessParameters dbParameters=null;
-
 			DataView dv = (DataView)dbParameters.Item("dvFunds").Value;
 
 			int DataViewCount=0;
@@ -91,12 +89,11 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
 
 				dataSet = dataAccess.ProcessReportDataEx(parameters, "GetAMCSnapAndNav");
 
-				dataSet.Tables[0].TableName ="REFundSnapShotTable";
-
 				if ( !fundNotavai)
 				{
 					if(dataSet.Tables.Count !=0)
 					{
+						dataSet.Tables[0].TableName ="REFundSnapShotTable";
 						dataMember.DataSource = dataSet;
 						dataMember.ReportName = "MainReport";					
 						dataMember.ReportObjectType = Bralerio.Shared.Report.ReportObjectType.Direct;

@@ -31,9 +31,8 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
         }
         #endregion
         #region Methods
-        public void GetDataviewData()
+        public void GetDataviewData(ProcessParameters parameters)
         {
-            ProcessParameters parameters = null;
             DataView dvFunds = null;
             dvFunds = (DataView)parameters.Item("dvFunds").Value;
             int i = 0;

@@ -61,7 +61,6 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
         /// </summary>
         public DataMembers ProcessData(ProcessParameters parameters)
         {
-            Security objectEncrypt = null;
             DataMembers dataMembers = new DataMembers();
             DataMember dataMember = new DataMember();
             DataTable dtAllComp = null;
@@ -69,9 +68,7 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
             DataTable dtAllInduSect = null;
 
             DataTable dtAllComp_NO_dt = null;
-            DataTable dtAllComp_NO_Clone = null;
             DataTable dtAllSect_NO_dt = null;
-            DataTable dtAllSect_NO_Clone = null;
 
             DataSet dsFundSectAndComp = null;
             DataTable dtDividendHistory = null;
@@ -81,10 +78,8 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
 
             DataTable dtSIPReturns = null;
             DataTable dtSIPInfo = null;
-            string fundType;
             DataSet dsFundSnapshotData = null;
 
-            bool bRetVal;
             IProcessReportDataEx iProcessReportDataEx;
             ProcessParameter dbName = null;
             bool bStaticData = false;
@@ -105,7 +100,6 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                     bool bFirstInduSect = false;
 
                     bool bFirst1 = false;
-                    bool bFirstHistory = false;
 
                     bool bFirstDataSet = false;
 
@@ -310,7 +304,6 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
             finally
             {
                 iProcessReportDataEx = null;
-                objectEncrypt = null;
             }
             return dataMembers;
         }

@@ -63,21 +63,21 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
         {
             DataMembers dataMembers = new DataMembers();
             DataMember dataMember = new DataMember();
-            DataTable dtAllComp = null;
+            DataTable dtFundSectWise = null;
 
-            DataTable dtAllInduSect = null;
+            DataTable dtAllSectWise = null;
 
-            DataTable dtAllComp_NO_dt = null;
-            DataTable dtAllSect_NO_dt = null;
+            DataTable dtAllCompWise = null;
+            DataTable dtFundCompWise = null;
 
             DataSet dsFundSectAndComp = null;
             DataTable dtDividendHistory = null;
             DataSet dsDividendHistory = null;
             DataSet dsSIPReturn = null;
-            DataSet dsSIPInfo = null;
+            DataSet dsEquityDebtAllocation = null;
 
             DataTable dtSIPReturns = null;
-            DataTable dtSIPInfo = null;
+            DataTable dtEquityDebtAllocation = null;
             DataSet dsFundSnapshotData = null;
 
             IProcessReportDataEx iProcessReportDataEx;
@@ -96,12 +96,12 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
 
 
                     dsFundSnapshotData = new DataSet("REFundSnapShotDataSet");
-                    bool bFirst = false;
-                    bool bFirstInduSect = false;
+                    bool bFirstAllCompWise = false;
+                    bool bFirstAllSectWise = false;
 
-                    bool bFirst1 = false;
+                    bool bFirstFundCompWise = false;
 
-                    bool bFirstDataSet = false;
+                    bool bFirstFundSectWise = false;
 
                     int j;
 
@@ -157,10 +157,10 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                     dtSIPReturns.TableName = "RESIPReturnsTable";
                     dsFundSnapshotData.Tables.Add(dtSIPReturns);
 
-                    dsSIPInfo = iProcessReportDataEx.ProcessReportDataEx(parameters, "GetEquityDebtAllocation");
-                    dtSIPInfo = dsSIPInfo.Tables[0].Copy();
-                    dtSIPInfo.TableName = "REEquityDebtAllocationTable";
-                    dsFundSnapshotData.Tables.Add(dtSIPInfo);
+                    dsEquityDebtAllocation = iProcessReportDataEx.ProcessReportDataEx(parameters, "GetEquityDebtAllocation");
+                    dtEquityDebtAllocation = dsEquityDebtAllocation.Tables[0].Copy();
+                    dtEquityDebtAllocation.TableName = "REEquityDebtAllocationTable";
+                    dsFundSnapshotData.Tables.Add(dtEquityDebtAllocation);
 
 
 
@@ -216,43 +216,43 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                             // Each flag is set after the first fund, so every table here comes
                             // only from the first fund's result. Results for later funds are
                             // fetched but not kept.
-                            if (!bFirst1)
+                            if (!bFirstFundCompWise)
                             {
 
-                                dtAllSect_NO_dt = dsFundSectAndComp.Tables[0].Copy();
-                                bFirst1 = true;
+                                dtFundCompWise = dsFundSectAndComp.Tables[0].Copy();
+                                bFirstFundCompWise = true;
                             }
-                            if (!bFirstInduSect)
+                            if (!bFirstAllSectWise)
                             {
-                                dtAllInduSect = dsFundSectAndComp.Tables[3].Copy();
-                                bFirstInduSect = true;
+                                dtAllSectWise = dsFundSectAndComp.Tables[3].Copy();
+                                bFirstAllSectWise = true;
                             }
-                            if (!bFirst)
+                            if (!bFirstAllCompWise)
                             {
-                                dtAllComp_NO_dt = dsFundSectAndComp.Tables[1].Copy();
-                                bFirst = true;
+                                dtAllCompWise = dsFundSectAndComp.Tables[1].Copy();
+                                bFirstAllCompWise = true;
                             }
 
-                            if (!bFirstDataSet)
+                            if (!bFirstFundSectWise)
                             {
-                                dtAllComp = dsFundSectAndComp.Tables[2].Copy();
-                                bFirstDataSet = true;
+                                dtFundSectWise = dsFundSectAndComp.Tables[2].Copy();
+                                bFirstFundSectWise = true;
                             }
                         }
 
                         // These names are the ones the report binds to. They are set after the
                         // loop, on the copies kept from the first fund.
-                        dtAllSect_NO_dt.TableName = "REFundSnapCompWiseTable";
-                        dtAllComp_NO_dt.TableName = "AllCompWiseTable";
+                        dtFundCompWise.TableName = "REFundSnapCompWiseTable";
+                        dtAllCompWise.TableName = "AllCompWiseTable";
 
-                        dtAllComp.TableName = "REFundSnapSectorTable";
-                        dtAllInduSect.TableName = "AllSectWiseTable";
+                        dtFundSectWise.TableName = "REFundSnapSectorTable";
+                        dtAllSectWise.TableName = "AllSectWiseTable";
 
-                        dsFundSnapshotData.Tables.Add(dtAllSect_NO_dt);
-                        dsFundSnapshotData.Tables.Add(dtAllComp_NO_dt);
+                        dsFundSnapshotData.Tables.Add(dtFundCompWise);
+                        dsFundSnapshotData.Tables.Add(dtAllCompWise);
 
-                        dsFundSnapshotData.Tables.Add(dtAllComp);
-                        dsFundSnapshotData.Tables.Add(dtAllInduSect);
+                        dsFundSnapshotData.Tables.Add(dtFundSectWise);
+                        dsFundSnapshotData.Tables.Add(dtAllSectWise);
                     }
 
                     // Every DataMember shares the same DataSet. Each report or chart picks its

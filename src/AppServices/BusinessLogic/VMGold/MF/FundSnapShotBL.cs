@@ -346,7 +346,7 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                 DataSet dsResultSet = null;
                 IProcessReportDataEx iProcessReportDataEx;
                 DataSet dsFundSectCompDataSet = null;
-                DataView tempDataTable = null;
+                DataView dvFunds = null;
                 try
                 {
                     iFundSnapShotType = Convert.ToInt32(parameters.Item("FundSnapShotType").Value);
@@ -366,22 +366,20 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                             dsResultSet = iProcessReportDataEx.ProcessReportDataEx(parameters, "GetBenchmarkReturn");
                             break;
                         case 4:
-                            tempDataTable = new DataView();
-                            tempDataTable = (DataView)parameters.Item("TempFundTable").Value;
+                            dvFunds = (DataView)parameters.Item("TempFundTable").Value;
                             // The fund ID is read from the first row of the underlying table
                             // rather than from the view, so any view sort or filter is ignored. An
                             // empty table throws here. The parameter is added to the caller's own
                             // set, so the caller's parameters are changed.
-                            parameters.Add(new ProcessParameter("FundID", tempDataTable.Table.Rows[0]["LookupID"]));
+                            parameters.Add(new ProcessParameter("FundID", dvFunds.Table.Rows[0]["LookupID"]));
                             dsResultSet = iProcessReportDataEx.ProcessReportDataEx(parameters, "GetFundSectAndComp");
                             // The company-wise section is decoded into a separate DataSet. The raw
                             // result is still used below to test whether any tables came back.
                             dsFundSectCompDataSet = GetCompanyWiseAssetAllocationTables(dsResultSet);
                             break;
                         case 5:
-                            tempDataTable = new DataView();
-                            tempDataTable = (DataView)parameters.Item("TempFundTable").Value;
-                            parameters.Add(new ProcessParameter("FundID", tempDataTable.Table.Rows[0]["LookupID"]));
+                            dvFunds = (DataView)parameters.Item("TempFundTable").Value;
+                            parameters.Add(new ProcessParameter("FundID", dvFunds.Table.Rows[0]["LookupID"]));
                             dsResultSet = iProcessReportDataEx.ProcessReportDataEx(parameters, "GetFundSectAndComp");
                             dsFundSectCompDataSet = GetSectorWiseAssetAllocationTables(dsResultSet);
                             break;
@@ -438,7 +436,6 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                 try
                 {
                     dsSectorWise = new DataSet();
-                    dtFundSectWise = new DataTable();
                     // Clone copies only the schema. Rows are then copied by position, and only the
                     // first six values are passed, so any further columns are left at their
                     // default values.
@@ -459,8 +456,6 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                     // columns, such as InduSectID, stay DBNull in the result.
                     if (applicationFolder != "")
                     {
-                        dtDecFundSnapSectorWise = new DataTable();
-                        dtDecAllSectWise = new DataTable();
                         dtDecFundSnapSectorWise = dtFundSectWise.Clone();
                         dtDecAllSectWise = dtAllSectWise.Clone();
 
@@ -565,14 +560,13 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                 DataTable dtAllCompWise = null;
                 DataTable dtDecFundSnapCompWise = null;
                 DataTable dtDecAllCompWise = null;
-                DataRow drFundSectWise = null;
-                DataRow drAllSectWise = null;
+                DataRow drFundCompWise = null;
+                DataRow drAllCompWise = null;
                 Security objectEncrypt = null;
                 DataSet dsCompanyWise = null;
                 try
                 {
                     dsCompanyWise = new DataSet();
-                    dtFundCompWise = new DataTable();
                     dtFundCompWise = fundSnapShot.Tables[0].Clone();
                     dtAllCompWise = fundSnapShot.Tables[1].Clone();
 
@@ -590,8 +584,6 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
 
                     if (applicationFolder != "")
                     {
-                        dtDecFundSnapCompWise = new DataTable();
-                        dtDecAllCompWise = new DataTable();
                         dtDecFundSnapCompWise = dtFundCompWise.Clone();
                         dtDecAllCompWise = dtAllCompWise.Clone();
 
@@ -600,11 +592,11 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                         // DBNull in the output.
                         foreach (DataRow drow in dtFundCompWise.Rows)
                         {
-                            drFundSectWise = dtDecFundSnapCompWise.NewRow();
-                            drFundSectWise["FundID"] = drow["FundID"];
-                            drFundSectWise["MarkValu"] = drow["MarkValu"];
-                            drFundSectWise["PercHold"] = drow["PercHold"];
-                            drFundSectWise["AsOnDate"] = drow["AsOnDate"];
+                            drFundCompWise = dtDecFundSnapCompWise.NewRow();
+                            drFundCompWise["FundID"] = drow["FundID"];
+                            drFundCompWise["MarkValu"] = drow["MarkValu"];
+                            drFundCompWise["PercHold"] = drow["PercHold"];
+                            drFundCompWise["AsOnDate"] = drow["AsOnDate"];
 
                             if (drow["CompShorName"].ToString() != "Others")   //Hardcoded for 'Others' (MF Industry)
                             {
@@ -613,40 +605,40 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                                     // The company name is keyed by CompID plus the suffix, and the
                                     // sector name is keyed by InduSectID plus the suffix. Each
                                     // falls back to its stored text on its own if decoding fails.
-                                    drFundSectWise["CompShorName"] = objectEncrypt.Decrypt(drow["CompID"].ToString() + USER_ENCRYPT_KEY, drow["CompShorName"].ToString());
+                                    drFundCompWise["CompShorName"] = objectEncrypt.Decrypt(drow["CompID"].ToString() + USER_ENCRYPT_KEY, drow["CompShorName"].ToString());
                                 }
                                 catch
                                 {
-                                    drFundSectWise["CompShorName"] = drow["CompShorName"];
+                                    drFundCompWise["CompShorName"] = drow["CompShorName"];
                                 }
                             }
                             else
-                                drFundSectWise["CompShorName"] = drow["CompShorName"];
+                                drFundCompWise["CompShorName"] = drow["CompShorName"];
 
                             if (drow["InduSect"].ToString() != "Others")   //Hardcoded for 'Others' (MF Industry)
                             {
                                 try
                                 {
-                                    drFundSectWise["InduSect"] = objectEncrypt.Decrypt(drow["InduSectID"].ToString() + USER_ENCRYPT_KEY, drow["InduSect"].ToString());
+                                    drFundCompWise["InduSect"] = objectEncrypt.Decrypt(drow["InduSectID"].ToString() + USER_ENCRYPT_KEY, drow["InduSect"].ToString());
                                 }
                                 catch
                                 {
-                                    drFundSectWise["InduSect"] = drow["InduSect"];
+                                    drFundCompWise["InduSect"] = drow["InduSect"];
                                 }
                             }
                             else
-                                drFundSectWise["InduSect"] = drow["InduSect"];
+                                drFundCompWise["InduSect"] = drow["InduSect"];
 
-                            dtDecFundSnapCompWise.Rows.Add(drFundSectWise);
+                            dtDecFundSnapCompWise.Rows.Add(drFundCompWise);
                         }
 
                         foreach (DataRow drow in dtAllCompWise.Rows)
                         {
-                            drAllSectWise = dtDecAllCompWise.NewRow();
-                            drAllSectWise["FundID"] = drow["FundID"];
-                            drAllSectWise["MarkValu"] = drow["MarkValu"];
-                            drAllSectWise["PercHold"] = drow["PercHold"];
-                            drAllSectWise["AsOnDate"] = drow["AsOnDate"];
+                            drAllCompWise = dtDecAllCompWise.NewRow();
+                            drAllCompWise["FundID"] = drow["FundID"];
+                            drAllCompWise["MarkValu"] = drow["MarkValu"];
+                            drAllCompWise["PercHold"] = drow["PercHold"];
+                            drAllCompWise["AsOnDate"] = drow["AsOnDate"];
 
 
                             // In the all-company table, "Others" and "Unspecified" pass through
@@ -655,30 +647,30 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                             {
                                 try
                                 {
-                                    drAllSectWise["CompShorName"] = objectEncrypt.Decrypt(drow["CompID"].ToString() + USER_ENCRYPT_KEY, drow["CompShorName"].ToString());
+                                    drAllCompWise["CompShorName"] = objectEncrypt.Decrypt(drow["CompID"].ToString() + USER_ENCRYPT_KEY, drow["CompShorName"].ToString());
                                 }
                                 catch
                                 {
-                                    drAllSectWise["CompShorName"] = drow["CompShorName"];
+                                    drAllCompWise["CompShorName"] = drow["CompShorName"];
                                 }
                             }
                             else
-                                drAllSectWise["CompShorName"] = drow["CompShorName"];
+                                drAllCompWise["CompShorName"] = drow["CompShorName"];
 
                             if (drow["InduSect"].ToString() != "Others" && drow["InduSect"].ToString() != "Unspecified")   //Hardcoded for 'Others' and Unspecified' (MF Industry)
                             {
                                 try
                                 {
-                                    drAllSectWise["InduSect"] = objectEncrypt.Decrypt(drow["InduSectID"].ToString() + USER_ENCRYPT_KEY, drow["InduSect"].ToString());
+                                    drAllCompWise["InduSect"] = objectEncrypt.Decrypt(drow["InduSectID"].ToString() + USER_ENCRYPT_KEY, drow["InduSect"].ToString());
                                 }
                                 catch
                                 {
-                                    drAllSectWise["InduSect"] = drow["InduSect"];
+                                    drAllCompWise["InduSect"] = drow["InduSect"];
                                 }
                             }
                             else
-                                drAllSectWise["InduSect"] = drow["InduSect"];
-                            dtDecAllCompWise.Rows.Add(drAllSectWise);
+                                drAllCompWise["InduSect"] = drow["InduSect"];
+                            dtDecAllCompWise.Rows.Add(drAllCompWise);
                         }
 
                         // These names must match the ones the full report uses for the company
@@ -709,8 +701,8 @@ namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
                     dtAllCompWise = null;
                     dtDecFundSnapCompWise = null;
                     dtDecAllCompWise = null;
-                    drFundSectWise = null;
-                    drAllSectWise = null;
+                    drFundCompWise = null;
+                    drAllCompWise = null;
                     objectEncrypt = null;
                 }
             }

@@ -3,10 +3,10 @@ using System.Data;
 using System.Configuration;
 
 using Bralerio.Shared;
-using Bralerio.Shared.Report;                                   // Bralerio_pkg_Report_Access
+using Bralerio.Shared.Report;
 using Bralerio.Shared.DataAccess;
-using Bralerio.Shared.VMGold.MF;                  // Bralerio_pkg_VMGoldMF_Shared
-using Bralerio.AppServices.DataAccess.DALFactory.VMGold.MF;     // Bralerio_pkg_VMGoldMF_Access_BLL
+using Bralerio.Shared.VMGold.MF;
+using Bralerio.AppServices.DataAccess.DALFactory.VMGold.MF;
 
 namespace Bralerio.AppServices.BusinessLogic.VMGold.MF
 {
